@@ -22,7 +22,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using FlatRedBall.Gui;
 using RiverGame.Entities;
-using RiverGame.Factories;
 using RiverGame.Screens;
 
 namespace RiverGame.Entities

@@ -6,7 +6,6 @@ using FlatRedBall.Graphics;
 using FlatRedBall.Math.Geometry;
 using RiverGame.Entities;
 using RiverGame.Screens;
-using RiverGame.Factories;
 using FlatRedBall.Input;
 using FlatRedBall.Localization;
 using FlatRedBall.Audio;

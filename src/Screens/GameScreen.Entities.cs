@@ -351,7 +351,7 @@ namespace RiverGame.Screens
         public void PushState(VariableState state)
         {
             (this).CurrentState = state;
-            (this).ScreenManager.PushStateToStack((int)CurrentState);
+            ScreenManager.PushStateToStack((int)CurrentState);
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using FlatRedBall.Math.Geometry;
 using FlatRedBall.Screens;
 using RiverGame.Entities;
 using RiverGame.Screens;
-using RiverGame.Factories;
 using FlatRedBall.Input;
 using FlatRedBall.Localization;
 using FlatRedBall.Audio;

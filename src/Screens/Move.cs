@@ -3,6 +3,7 @@ using System.Net;
 
 using System.Net.Sockets;
 using WiimoteLib;
+using PSMoveSharp;
 using Microsoft.Win32;
 
 using FlatRedBall;

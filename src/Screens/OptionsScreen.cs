@@ -3,7 +3,6 @@ using FlatRedBall;
 using FlatRedBall.Screens;
 using RiverGame.Entities;
 using Microsoft.Xna.Framework;
-using RiverGame.Managers;
 using FlatRedBall.Input;
 using FlatRedBall.IO;
 using FlatRedBall.Graphics;
