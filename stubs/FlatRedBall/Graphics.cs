@@ -82,7 +82,7 @@ namespace FlatRedBall.Graphics
 
         internal static void Draw(GraphicsDevice graphicsDevice)
         {
-            if (sSpriteBatch == null)
+            if (sSpriteBatch == null || sSpriteBatch.GraphicsDevice != graphicsDevice)
             {
                 sSpriteBatch = new SpriteBatch(graphicsDevice);
                 sPixel = new Texture2D(graphicsDevice, 1, 1);
