@@ -107,6 +107,7 @@ namespace Microsoft.Research.Kinect.Nui
             {
                 foreach (string line in lines)
                 {
+                    Thread.Sleep(33);
                     if (mStopped)
                     {
                         return;
@@ -115,7 +116,6 @@ namespace Microsoft.Research.Kinect.Nui
                     {
                         SkeletonFrameReady(this, new SkeletonFrameReadyEventArgs { SkeletonFrame = ParseFrame(line) });
                     }
-                    Thread.Sleep(33);
                 }
             }) { IsBackground = true }.Start();
         }
