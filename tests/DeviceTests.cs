@@ -109,6 +109,9 @@ namespace RiverGame.Tests
         public void WiiIgnoresLightWeightsAndSwaysInsideItsDeadZone()
         {
             Wii wii = new Wii();
+            Environment.SetEnvironmentVariable("WII_REPORTS", null);
+            Assert.True(wii.Initialize());
+            wii.Uninitialize();
 
             WiiState state = RunWii(wii, "board balance 7.5 0 7.5 0", "left nunchuk -1.5");
             Assert.False(state.LeaningLeft || state.LeaningRight);
@@ -150,6 +153,22 @@ namespace RiverGame.Tests
                 Assert.False(Move.client_connected);
             }
             listener.Stop();
+        }
+
+        [Fact]
+        public void MoveWithNoServerStaysUnconnectedAndReadsNoPacket()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Move move = new Move();
+
+            Move.client_connect("127.0.0.1", port);
+            move.updateState();
+
+            Assert.False(Move.client_connected);
+            Assert.False(move.MoveState.LeftHandUp || move.MoveState.StopMoving);
         }
 
         [Fact]

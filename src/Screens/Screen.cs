@@ -40,7 +40,7 @@ namespace RiverGame.Screens
             private set;
         }
 
-        public string NextScreen
+        internal string NextScreen
         {
             get;
             private set;

@@ -38,8 +38,6 @@ namespace Microsoft.Research.Kinect.Nui
     {
         public float X;
         public float Y;
-        public float Z;
-        public float W;
     }
 
     public struct Joint

@@ -16,8 +16,6 @@ namespace PSMoveSharp
     {
         public float x;
         public float y;
-        public float z;
-        public float w;
     }
 
     public struct PSMoveSharpPadData

@@ -44,15 +44,12 @@ namespace WiimoteLib
 
     public struct Point3F
     {
-        public float X;
         public float Y;
-        public float Z;
     }
 
     public struct PointF
     {
         public float X;
-        public float Y;
     }
 
     public struct AccelState
