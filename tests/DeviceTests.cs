@@ -20,11 +20,6 @@ namespace RiverGame.Tests
             return file;
         }
 
-        static Player PlayerOf(GameScreen screen)
-        {
-            return Harness.Get<Player>(screen, "PlayerInstance");
-        }
-
         /// <summary>
         /// Sends one Move.me packet and waits until the client has read it.
         /// </summary>
@@ -53,8 +48,8 @@ namespace RiverGame.Tests
             Thread.Sleep(200);
             Harness.Step();
 
-            Assert.Equal(5f, PlayerOf(screen).XVelocity);
-            Assert.Equal(1.5f, PlayerOf(screen).Sprite.ScaleY);
+            Assert.Equal(5f, Harness.PlayerOf(screen).XVelocity);
+            Assert.Equal(1.5f, Harness.PlayerOf(screen).Sprite.ScaleY);
         }
 
         static Kinect.KinectState RunKinect(params string[] frames)
@@ -92,8 +87,8 @@ namespace RiverGame.Tests
             Thread.Sleep(200);
             Harness.Step();
 
-            Assert.Equal(5f, PlayerOf(screen).XVelocity);
-            Assert.Equal(0.5f, PlayerOf(screen).Sprite.ScaleY);
+            Assert.Equal(5f, Harness.PlayerOf(screen).XVelocity);
+            Assert.Equal(0.5f, Harness.PlayerOf(screen).Sprite.ScaleY);
         }
 
         static WiiState RunWii(Wii wii, params string[] reports)
@@ -139,8 +134,8 @@ namespace RiverGame.Tests
                 Harness.Step();
                 Send(server, 2, "100 350 1 0 100 -150 1 0 250 -50 1 0");
                 Harness.Step();
-                Assert.Equal(5f, PlayerOf(screen).XVelocity);
-                Assert.Equal(0.5f, PlayerOf(screen).Sprite.ScaleY);
+                Assert.Equal(5f, Harness.PlayerOf(screen).XVelocity);
+                Assert.Equal(0.5f, Harness.PlayerOf(screen).Sprite.ScaleY);
 
                 Send(server, 3, "100 100 1 64 100 100 1 0 100 100 1 0");
                 Harness.Step();

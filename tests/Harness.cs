@@ -133,6 +133,11 @@ namespace RiverGame.Tests
             return exiting;
         }
 
+        public static RiverGame.Entities.Player PlayerOf(GameScreen screen)
+        {
+            return Get<RiverGame.Entities.Player>(screen, "PlayerInstance");
+        }
+
         /// <summary>
         /// Reads a private field of a screen or entity.
         /// </summary>

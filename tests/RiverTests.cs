@@ -11,11 +11,6 @@ namespace RiverGame.Tests
 {
     public class RiverTests
     {
-        static Player PlayerOf(GameScreen screen)
-        {
-            return Harness.Get<Player>(screen, "PlayerInstance");
-        }
-
         static int ScoreOf(GameScreen screen)
         {
             return Harness.Get<Score>(screen, "ScoreInstance").Score1;
@@ -26,7 +21,7 @@ namespace RiverGame.Tests
         {
             GameScreen screen = Harness.StartRiver(Harness.Sprite("water1", 0, -20, 2) + Harness.Sprite("rock1", 20, 0)
                 + Harness.Sprite("chest1", 20, 5) + Harness.Sprite("tree1", 20, 10) + Harness.Sprite("heart1", 20, 15) + Harness.Sprite("star1", 20, 20));
-            Player player = PlayerOf(screen);
+            Player player = Harness.PlayerOf(screen);
             Assert.Equal(25f, SpriteManager.Camera.Z);
             Assert.Equal(2f, player.Z);
 
@@ -45,7 +40,7 @@ namespace RiverGame.Tests
         public void KeysLeanRaiseCrouchAndStopThePlayer()
         {
             GameScreen screen = Harness.StartRiver();
-            Player player = PlayerOf(screen);
+            Player player = Harness.PlayerOf(screen);
 
             Harness.Step(1, Keys.Right, Keys.Up);
             Assert.Equal(5f, player.XVelocity);
@@ -72,7 +67,7 @@ namespace RiverGame.Tests
         public void ARockCostsOnePointOnceAndPushesThePlayerSidewaysOnly()
         {
             GameScreen screen = Harness.StartRiver(Harness.Sprite("rock1", 1.8f, 0) + Harness.Sprite("dirt1", 0, 1.6f));
-            Player player = PlayerOf(screen);
+            Player player = Harness.PlayerOf(screen);
             float playerY = player.Y;
 
             Harness.Step(30);
@@ -112,7 +107,7 @@ namespace RiverGame.Tests
             Harness.Step(10, Keys.Right);
 
             Assert.Equal(0, ScoreOf(screen));
-            Assert.Equal(9 * 5f / 60, PlayerOf(screen).X, 3);
+            Assert.Equal(9 * 5f / 60, Harness.PlayerOf(screen).X, 3);
         }
 
         [Fact]
