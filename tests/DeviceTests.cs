@@ -50,6 +50,11 @@ namespace RiverGame.Tests
 
             Assert.Equal(5f, Harness.PlayerOf(screen).XVelocity);
             Assert.Equal(1.5f, Harness.PlayerOf(screen).Sprite.ScaleY);
+
+            GlobalData.UseKinect = false;
+            Harness.Step(2);
+            Assert.Equal(0f, Harness.PlayerOf(screen).XVelocity);
+            Assert.Equal(1f, Harness.PlayerOf(screen).Sprite.ScaleY);
         }
 
         static Kinect.KinectState RunKinect(params string[] frames)
@@ -151,19 +156,16 @@ namespace RiverGame.Tests
         }
 
         [Fact]
-        public void MoveWithNoServerStaysUnconnectedAndReadsNoPacket()
+        public void MoveWithNoServerStaysUnconnectedAndTurnsItsOptionOff()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Move move = new Move();
+            GameScreen screen = Harness.StartRiver();
+            GlobalData.UseMove = true;
 
-            Move.client_connect("127.0.0.1", port);
-            move.updateState();
+            Harness.Step(90);
 
             Assert.False(Move.client_connected);
-            Assert.False(move.MoveState.LeftHandUp || move.MoveState.StopMoving);
+            Assert.False(Harness.Get<bool>(screen, "InitMove"));
+            Assert.False(GlobalData.UseMove);
         }
 
         [Fact]

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using FlatRedBall;
 using FlatRedBall.Math;
 using FlatRedBall.Math.Geometry;
@@ -50,6 +53,8 @@ namespace RiverGame.Tests
             Assert.Equal(-5f, player.XVelocity);
             Assert.Equal(0.5f, player.RotationZ);
             Assert.Equal(0.5f, player.Sprite.ScaleY);
+            Harness.Step(1, Keys.Up);
+            Assert.Equal(1.5f, player.Sprite.ScaleY);
             Harness.Step(1);
             Assert.Equal(0f, player.XVelocity);
             Assert.Equal(1f, player.Sprite.ScaleY);
@@ -97,6 +102,21 @@ namespace RiverGame.Tests
             Assert.Equal(points, ScoreOf(screen));
             Assert.Empty(scene.Sprites);
             Assert.Empty(Harness.Get<PositionedObjectList<Polygon>>(screen, "CollisionPolygons"));
+        }
+
+        [Fact]
+        public void EachObjectIsJudgedOnItsOwnSide()
+        {
+            Environment.SetEnvironmentVariable("KINECT_FRAMES", Path.GetTempFileName());
+            File.WriteAllText(Environment.GetEnvironmentVariable("KINECT_FRAMES"), "HipCenter:0,0 ShoulderCenter:0.04,0.4 HandLeft:0,0.45 HandRight:0,0");
+            GameScreen screen = Harness.StartRiver(Harness.Sprite("rock1", 1.3f, 0) + Harness.Sprite("star1", -1.3f, 0));
+            GlobalData.UseKinect = true;
+
+            Harness.Step(90);
+            Thread.Sleep(200);
+            Harness.Step(2);
+
+            Assert.Equal(1, ScoreOf(screen));
         }
 
         [Fact]

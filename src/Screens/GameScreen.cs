@@ -120,15 +120,14 @@ namespace RiverGame.Screens
                 Y_BeforeCollision = PlayerInstance.Y;
             }
 
-            bool isColliding = false;
-            bool isLeftOfObject = false;
-            bool isRightOfObject = false;
             // Iterates a copy, because picking up an item removes its polygon from
             // CollisionPolygons during the loop.
             foreach (Polygon polygon in CollisionPolygons.ToArray())
             {
-                // Water polygons are never collided with. isColliding is not reset for them, so a
-                // water polygon takes the previous polygon's result.
+                bool isColliding = false;
+                bool isLeftOfObject = false;
+                bool isRightOfObject = false;
+                // Water polygons are never collided with.
                 if (!((Sprite)polygon.Parent).Name.StartsWith("water"))
                 {
                     // A mass of 0 for the player and 1 for the polygon means only the player is
@@ -316,18 +315,22 @@ namespace RiverGame.Screens
                 }
             }
 
-            // A device is shut down when its option is turned off, but its Init flag stays set.
+            // A device is shut down when its option is turned off, and its Init flag is cleared so
+            // that turning the option on again starts it anew.
             if (!GlobalData.UseKinect && InitKinect)
             {
                 kinect.Uninitialize();
+                InitKinect = false;
             }
             if (InitWii && !GlobalData.UseWii)
             {
                 wii.Uninitialize();
+                InitWii = false;
             }
             if (InitMove && !GlobalData.UseMove)
             {
                 move.Uninitialize();
+                InitMove = false;
             }
             ActuateCurrentState();
         }
@@ -357,14 +360,13 @@ namespace RiverGame.Screens
             // cleared, which overrides any earlier input.
             if (InputManager.Keyboard.KeyDown(Keys.Up))
             {
-                PlayerState.HandLeftUp = true;
-                PlayerState.HandRightUp = true;
+                PlayerState.TakeUpperLeft();
+                PlayerState.TakeUpperRight();
             }
             else if (InputManager.Keyboard.KeyDown(Keys.Down))
             {
-                PlayerState.Crouching = true;
-                PlayerState.HandLeftDown = true;
-                PlayerState.HandRightDown = true;
+                PlayerState.TakeLowerLeft();
+                PlayerState.TakeLowerRight();
             }
             else
             {
@@ -422,7 +424,7 @@ namespace RiverGame.Screens
                 PlayerState.LeaningRight = wii.State.LeaningRight;
 
                 // Each remote action sets crouch and both up and down for its hand. A right-hand
-                // check that is false clears Crouching even when the left hand set it.
+                // check that is false leaves the crouch that the left hand set.
                 if (wii.State.LeftHandAction)
                 {
                     PlayerState.Crouching = true;
@@ -444,7 +446,7 @@ namespace RiverGame.Screens
                 }
                 else
                 {
-                    PlayerState.Crouching = false;
+                    PlayerState.Crouching = wii.State.LeftHandAction;
                     PlayerState.HandRightUp = false;
                     PlayerState.HandRightDown = false;
                 }
@@ -483,13 +485,17 @@ namespace RiverGame.Screens
         }
 
         /// <summary>
-        /// Only the Kinect and wand devices are shut down here.
+        /// Every device that is still started is shut down here.
         /// </summary>
         private void CustomDestroy()
         {
             if (InitKinect)
             {
                 kinect.Uninitialize();
+            }
+            if (InitWii)
+            {
+                wii.Uninitialize();
             }
             if (InitMove)
             {

@@ -203,10 +203,12 @@ namespace RiverGame.Screens
                     if (moveState.ControllerLeftHand.Position.Current_Y > moveState.ControllerLeftHand.Position.Initial_Y + 200)
                     {
                         moveState.LeftHandUp = true;
+                        moveState.LeftHandDown = false;
                     }
                     else if (moveState.ControllerLeftHand.Position.Current_Y < moveState.ControllerLeftHand.Position.Initial_Y - 200)
                     {
                         moveState.LeftHandDown = true;
+                        moveState.LeftHandUp = false;
                     }
                     else
                     {
@@ -220,10 +222,12 @@ namespace RiverGame.Screens
                         if (moveState.ControllerRightHand.Position.Current_Y > moveState.ControllerRightHand.Position.Initial_Y + 200)
                         {
                             moveState.RightHandUp = true;
+                            moveState.RightHandDown = false;
                         }
                         else if (moveState.ControllerRightHand.Position.Current_Y < moveState.ControllerRightHand.Position.Initial_Y - 200)
                         {
                             moveState.RightHandDown = true;
+                            moveState.RightHandUp = false;
                         }
                         else
                         {
@@ -254,15 +258,17 @@ namespace RiverGame.Screens
 
 
                             // With Initial_X 50, a Current_X of -60 sets LeaningLeft and 160 sets
-                            // LeaningRight. Both are cleared only while X stays within 100 of the
-                            // calibrated value.
+                            // LeaningRight, each clearing the other. Both are cleared while X stays
+                            // within 100 of the calibrated value.
                             if (moveState.ControllerCenter.Position.Current_X < moveState.ControllerCenter.Position.Initial_X - 100)
                             {
                                 moveState.LeaningLeft = true;
+                                moveState.LeaningRight = false;
                             }
                             else if (moveState.ControllerCenter.Position.Current_X > moveState.ControllerCenter.Position.Initial_X + 100)
                             {
                                 moveState.LeaningRight = true;
+                                moveState.LeaningLeft = false;
                             }
                             else
                             {
@@ -300,7 +306,7 @@ namespace RiverGame.Screens
 
                     // Only the first resolved address is used. An unresolvable name, an empty
                     // result or a refused connection all end in the catch, leaving
-                    // client_connected false.
+                    // client_connected false and passing the error on to the caller.
                     moveClient.Connect(Dns.GetHostAddresses(server_address)[0].ToString(), server_port);
                     moveClient.StartThread();
 
@@ -309,6 +315,7 @@ namespace RiverGame.Screens
                 catch
                 {
                     client_connected = false;
+                    throw;
                 }
             }
         }

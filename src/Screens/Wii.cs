@@ -181,7 +181,7 @@ namespace RiverGame.Screens
 
                         // A swing past 1 g either way on the Y axis sets both hands at once, so
                         // the game cannot tell which arm moved.
-                        if (ws.AccelState.Values.Y < -1.0 || ws.AccelState.Values.Y > 1.0)
+                        if (ws.NunchukState.AccelState.Values.Y < -1.0 || ws.NunchukState.AccelState.Values.Y > 1.0)
                         {
                             Console.WriteLine("LeftHandAction");
                             state.LeftHandAction = true;

@@ -57,6 +57,11 @@ namespace WiimoteLib
         public Point3F Values;
     }
 
+    public struct NunchukState
+    {
+        public AccelState AccelState;
+    }
+
     public struct BalanceBoardSensorsF
     {
         public float TopLeft;
@@ -76,7 +81,7 @@ namespace WiimoteLib
     {
         public bool Extension;
         public ExtensionType ExtensionType;
-        public AccelState AccelState;
+        public NunchukState NunchukState;
         public BalanceBoardState BalanceBoardState;
     }
 
@@ -177,7 +182,7 @@ namespace WiimoteLib
         {
             if (WiimoteState.ExtensionType == ExtensionType.Nunchuk)
             {
-                WiimoteState.AccelState.Values.Y = values[0];
+                WiimoteState.NunchukState.AccelState.Values.Y = values[0];
                 return;
             }
             BalanceBoardState board = WiimoteState.BalanceBoardState;
