@@ -13,13 +13,6 @@ namespace RiverGame.Tests
 {
     public class DeviceTests
     {
-        static string WriteLines(params string[] lines)
-        {
-            string file = Path.GetTempFileName();
-            File.WriteAllLines(file, lines);
-            return file;
-        }
-
         /// <summary>
         /// Sends one Move.me packet and waits until the client has read it.
         /// </summary>
@@ -42,7 +35,7 @@ namespace RiverGame.Tests
 
             Harness.Step(90);
             Assert.False(Harness.Get<bool>(screen, "InitKinect"));
-            Environment.SetEnvironmentVariable("KINECT_FRAMES", WriteLines("HipCenter:0,0 ShoulderCenter:0.1,0.3 HandLeft:-0.3,0.45 HandRight:0.3,0.3"));
+            Environment.SetEnvironmentVariable("KINECT_FRAMES", Harness.WriteLines("HipCenter:0,0 ShoulderCenter:0.1,0.3 HandLeft:-0.3,0.45 HandRight:0.3,0.3"));
             Harness.Step(90);
             Assert.True(Harness.Get<bool>(screen, "InitKinect"));
             Thread.Sleep(200);
@@ -59,7 +52,7 @@ namespace RiverGame.Tests
 
         static Kinect.KinectState RunKinect(params string[] frames)
         {
-            Environment.SetEnvironmentVariable("KINECT_FRAMES", WriteLines(frames));
+            Environment.SetEnvironmentVariable("KINECT_FRAMES", Harness.WriteLines(frames));
             Kinect kinect = new Kinect();
             Assert.True(kinect.Initialize());
             Thread.Sleep(33 * frames.Length + 200);
@@ -86,7 +79,7 @@ namespace RiverGame.Tests
         {
             GameScreen screen = Harness.StartRiver();
             GlobalData.UseWii = true;
-            Environment.SetEnvironmentVariable("WII_REPORTS", WriteLines("board balance 10 40 10 40", "left nunchuk 1.5"));
+            Environment.SetEnvironmentVariable("WII_REPORTS", Harness.WriteLines("board balance 10 40 10 40", "left nunchuk 1.5"));
 
             Harness.Step(90);
             Thread.Sleep(200);
@@ -98,7 +91,7 @@ namespace RiverGame.Tests
 
         static WiiState RunWii(Wii wii, params string[] reports)
         {
-            Environment.SetEnvironmentVariable("WII_REPORTS", WriteLines(reports));
+            Environment.SetEnvironmentVariable("WII_REPORTS", Harness.WriteLines(reports));
             Assert.True(wii.Initialize());
             Thread.Sleep(200);
             wii.Uninitialize();

@@ -117,6 +117,16 @@ namespace RiverGame.Tests
             return (GameScreen)ScreenManager.CurrentScreen;
         }
 
+        /// <summary>
+        /// Writes a device's input file, a frame or report a line, and returns its path.
+        /// </summary>
+        public static string WriteLines(params string[] lines)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, lines);
+            return file;
+        }
+
         public static string Sprite(string name, float x, float y, float scale = 0.5f)
         {
             return "<Sprite><Name>" + name + "</Name><X>" + x + "</X><Y>" + y + "</Y><ScaleX>" + scale + "</ScaleX><ScaleY>" + scale + "</ScaleY></Sprite>";

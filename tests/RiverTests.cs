@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using FlatRedBall;
@@ -107,8 +106,7 @@ namespace RiverGame.Tests
         [Fact]
         public void EachObjectIsJudgedOnItsOwnSide()
         {
-            Environment.SetEnvironmentVariable("KINECT_FRAMES", Path.GetTempFileName());
-            File.WriteAllText(Environment.GetEnvironmentVariable("KINECT_FRAMES"), "HipCenter:0,0 ShoulderCenter:0.04,0.4 HandLeft:0,0.45 HandRight:0,0");
+            Environment.SetEnvironmentVariable("KINECT_FRAMES", Harness.WriteLines("HipCenter:0,0 ShoulderCenter:0.04,0.4 HandLeft:0,0.45 HandRight:0,0"));
             GameScreen screen = Harness.StartRiver(Harness.Sprite("rock1", 1.3f, 0) + Harness.Sprite("star1", -1.3f, 0));
             GlobalData.UseKinect = true;
 
