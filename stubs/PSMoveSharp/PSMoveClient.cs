@@ -1,5 +1,5 @@
 // A small working replacement for the PSMoveSharp client of the Move.me server (not served by any
-// registry): only what RiverGame's Move.cs and Move.2.cs call. It reads the server's packets over TCP, each
+// registry): only what RiverGame's Move.cs and MoveState.cs call. It reads the server's packets over TCP, each
 // a line of text giving, for the three controllers in turn, x y tracking_flags digitalbuttons:
 //   0 0 1 16 0 0 1 0 0 0 1 0
 // moveme-server.sh beside this file stands in for the Move.me server, which runs on a PS3.
