@@ -341,7 +341,7 @@ namespace RiverGame.Screens
         /// </summary>
         public override void MoveToState(int state)
         {
-            (this).CurrentState = (VariableState)state;
+            CurrentState = (VariableState)state;
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace RiverGame.Screens
         /// </summary>
         public void PushState(VariableState state)
         {
-            (this).CurrentState = state;
+            CurrentState = state;
             ScreenManager.PushStateToStack((int)CurrentState);
         }
 
