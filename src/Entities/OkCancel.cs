@@ -199,7 +199,6 @@ namespace RiverGame.Entities
 			}
 			set
 			{
-                bool oldValue = !value == mVisible;
                 if (BeforeVisibleSet != null)
                 {
                     BeforeVisibleSet(this, null);

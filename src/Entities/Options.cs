@@ -106,7 +106,6 @@ namespace RiverGame.Entities
             get { return mVisible; }
             set
             {
-                bool changed = value != mVisible;
                 if (BeforeVisibleSet != null) BeforeVisibleSet(this, null);
                 mVisible = value;
                 FrameInstance.Visible = mVisible;

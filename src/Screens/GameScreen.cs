@@ -128,7 +128,7 @@ namespace RiverGame.Screens
                 bool isLeftOfObject = false;
                 bool isRightOfObject = false;
                 // Water polygons are never collided with.
-                if (!((Sprite)polygon.Parent).Name.StartsWith("water"))
+                if (!polygon.Parent.Name.StartsWith("water"))
                 {
                     // A mass of 0 for the player and 1 for the polygon means only the player is
                     // pushed out of the overlap.

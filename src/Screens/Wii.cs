@@ -176,9 +176,6 @@ namespace RiverGame.Screens
             {
                 case ExtensionType.Nunchuk:
                     {
-                        Wiimote wm = (Wiimote)sender;
-
-
                         // A swing past 1 g either way on the Y axis sets both hands at once, so
                         // the game cannot tell which arm moved.
                         if (ws.NunchukState.AccelState.Values.Y < -1.0 || ws.NunchukState.AccelState.Values.Y > 1.0)
