@@ -198,10 +198,10 @@ namespace RiverGame.Screens
                         {
                             // These sums are only logged; the lean test uses the centre of
                             // gravity.
-                            float topLeft = ws.BalanceBoardState.SensorValuesKg.BottomLeft + ws.BalanceBoardState.SensorValuesKg.TopLeft;
-                            float topRight = ws.BalanceBoardState.SensorValuesKg.TopRight + ws.BalanceBoardState.SensorValuesKg.BottomRight;
-                            Console.WriteLine("left bottom+top:" + topLeft);
-                            Console.WriteLine("right bottom+top:" + topRight);
+                            float leftSide = ws.BalanceBoardState.SensorValuesKg.BottomLeft + ws.BalanceBoardState.SensorValuesKg.TopLeft;
+                            float rightSide = ws.BalanceBoardState.SensorValuesKg.TopRight + ws.BalanceBoardState.SensorValuesKg.BottomRight;
+                            Console.WriteLine("left bottom+top:" + leftSide);
+                            Console.WriteLine("right bottom+top:" + rightSide);
 
                             // Under 20 kg counts as nobody on the board, and the ±5 dead zone
                             // around centre keeps small sway from counting as a lean. For example,
