@@ -293,7 +293,7 @@ namespace RiverGame.Screens
         }
 
         /// <summary>
-        /// Shared by all instances; it is never reset to false in the shown code.
+        /// Shared by all instances; it is never reset to false.
         /// </summary>
         static bool HasBeenLoadedWithGlobalContentManager = false;
 	}
